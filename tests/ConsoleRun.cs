@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading.Tasks;
+using System.Text;
 using Xunit;
 
 [CollectionDefinition("Console", DisableParallelization = true)]
@@ -41,30 +41,55 @@ public class LinesReader : TextReader
     }
 }
 
+/// <summary>
+/// Standard output that throws once it has taken more than any menu run here prints, so a menu
+/// that goes round without reading fails instead of hanging.
+/// </summary>
+public class CappedWriter : TextWriter
+{
+    private readonly StringBuilder text = new StringBuilder();
+
+    public override Encoding Encoding
+    {
+        get { return Encoding.Unicode; }
+    }
+
+    public override void Write(char value)
+    {
+        if (text.Length == 100000)
+        {
+            throw new InvalidOperationException("The menu went round without reading:\n" + text.ToString(0, 2000));
+        }
+        text.Append(value);
+    }
+
+    public override string ToString()
+    {
+        return text.ToString();
+    }
+}
+
 public static class ConsoleRun
 {
     /// <summary>
     /// Runs a menu on the given input lines and returns what it printed, and whether it finished by
-    /// itself rather than by running out of input. A run that outlasts the time limit fails.
+    /// itself rather than by running out of input.
     /// </summary>
     public static (string Output, bool Finished) Run(Action menu, params string[] lines)
     {
         LinesReader input = new LinesReader(lines);
-        StringWriter output = new StringWriter();
+        CappedWriter output = new CappedWriter();
         Console.SetIn(input);
         Console.SetOut(output);
-        Task run = Task.Run(menu);
-        Task.WhenAny(run, Task.Delay(TimeSpan.FromSeconds(30))).Wait();
-        Assert.True(run.IsCompleted, "The menu hung after printing:\n" + output);
         try
         {
-            run.GetAwaiter().GetResult();
-            Assert.True(input.Left == 0, "The menu finished before reading all its input.");
-            return (output.ToString(), true);
+            menu();
         }
         catch (InputEndedException)
         {
             return (output.ToString(), false);
         }
+        Assert.True(input.Left == 0, "The menu finished before reading all its input.");
+        return (output.ToString(), true);
     }
 }
