@@ -15,11 +15,12 @@ public class InputEndedException : Exception
 
 /// <summary>
 /// Standard input that hands out the given lines and then throws, since the menu never ends on
-/// its own.
+/// its own. A null line is the end of input, which every later read sees too.
 /// </summary>
 public class LinesReader : TextReader
 {
     private readonly Queue<string> lines;
+    private bool ended;
 
     public LinesReader(string[] lines)
     {
@@ -33,11 +34,13 @@ public class LinesReader : TextReader
 
     public override string ReadLine()
     {
-        if (lines.Count == 0)
+        if (lines.Count == 0 && !ended)
         {
             throw new InputEndedException();
         }
-        return lines.Dequeue();
+        string line = lines.Count == 0 ? null : lines.Dequeue();
+        ended = line == null;
+        return line;
     }
 }
 

@@ -21,6 +21,8 @@ public class MenuJobTests
     public void StartListsTheRegionsWithSecretHidden()
     {
         Assert.Equal("InTabs: \n" + Top, Menu().Output);
+        // At the end of input the menu ends instead of listing the options for ever.
+        Assert.Equal(("InTabs: \n" + Top + "OutTabs: \n", true), Menu((string)null));
     }
 
     [Fact]

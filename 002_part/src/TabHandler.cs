@@ -251,7 +251,15 @@ public class TabHandler : Microsoft.JScript.INeedEngine
             // When open is true, the menu result replaces whatever the script returned.
             if (this.open)
             {
-                result = this.optionsOpen();
+                // At the end of input no key can come, so navigation ends.
+                try
+                {
+                    result = this.optionsOpen();
+                }
+                catch (System.IO.EndOfStreamException)
+                {
+                    return null;
+                }
             }
             TabHandler result2;
             // With back disabled, a null result is returned as is and navigation ends.
@@ -277,7 +285,7 @@ public class TabHandler : Microsoft.JScript.INeedEngine
     }
     /// <summary>
     /// Lists the visible sub-tabs and blocks until the typed key matches one of them. Returns null
-    /// at once when nothing is visible.
+    /// at once when nothing is visible, and throws EndOfStreamException at the end of input.
     /// </summary>
     private TabHandler optionsOpen()
     {
@@ -323,12 +331,16 @@ public class TabHandler : Microsoft.JScript.INeedEngine
             {
                 TabHandler tabHandler = null;
                 string text2 = "";
-                // No way out but a matching key. An unknown key prints the options again and asks
-                // once more.
+                // No way out but a matching key or the end of input. An unknown key prints the
+                // options again and asks once more.
                 while (true)
                 {
                     Console.WriteLine("Options: " + text);
                     text2 = this.inputLine("key");
+                    if (text2 == null)
+                    {
+                        throw new System.IO.EndOfStreamException();
+                    }
                     enumerator = Microsoft.JScript.ForIn.JScriptGetEnumerator(Microsoft.JScript.Convert.ToForInObject(this.save_options, ((Microsoft.JScript.INeedEngine)this).GetEngine()));
                     while (enumerator.MoveNext())
                     {
