@@ -139,23 +139,20 @@ public class TabHandler : Microsoft.JScript.INeedEngine
     {
         get
         {
-            Microsoft.JScript.ArrayObject ArrayObject = Microsoft.JScript.GlobalObject.Array.CreateInstance(new object[0]);
-            object obj = null;
+            Microsoft.JScript.ArrayObject copy = Microsoft.JScript.GlobalObject.Array.CreateInstance(new object[0]);
             unchecked
             {
                 IEnumerator enumerator = Microsoft.JScript.ForIn.JScriptGetEnumerator(Microsoft.JScript.Convert.ToForInObject(this.save_options, ((Microsoft.JScript.INeedEngine)this).GetEngine()));
                 while (enumerator.MoveNext())
                 {
-                    object obj2 = enumerator.Current;
-                    obj = obj2;
-                    ArrayObject[obj] = Microsoft.JScript.LateBinding.CallValue(((Microsoft.JScript.IActivationObject)(object)((Microsoft.JScript.INeedEngine)this).GetEngine().ScriptObjectStackTop()).GetDefaultThisObject(), this.save_options, new object[]
+                    object index = enumerator.Current;
+                    copy[index] = Microsoft.JScript.LateBinding.CallValue(((Microsoft.JScript.IActivationObject)((Microsoft.JScript.INeedEngine)this).GetEngine().ScriptObjectStackTop()).GetDefaultThisObject(), this.save_options, new object[]
                     {
-                        obj
+                        index
                     }, false, true, ((Microsoft.JScript.INeedEngine)this).GetEngine());
                 }
             }
-            Microsoft.JScript.ArrayObject result = ArrayObject;
-            return result;
+            return copy;
         }
     }
     /// <summary>
@@ -177,56 +174,51 @@ public class TabHandler : Microsoft.JScript.INeedEngine
     public virtual string tabText()
     {
         // A tab named "File" with key "f" renders as "[File(f)]".
-        string result = "[" + this.save_name + "(" + this.save_key + ")]";
-        return result;
+        return "[" + this.save_name + "(" + this.save_key + ")]";
     }
     /// <summary>
     /// A prompt that is not a string is replaced by "", so only ": " is written.
     /// </summary>
     private string inputLine(string msg1)
     {
-        string text = "";
+        string prompt = "";
         if (string.Equals(Microsoft.JScript.Typeof.JScriptTypeof(msg1), "string"))
         {
-            text = msg1;
+            prompt = msg1;
         }
-        string result;
         unchecked
         {
-            Console.Write(text + ": ");
-            string text2 = Console.ReadLine();
-            result = text2;
+            Console.Write(prompt + ": ");
+            return Console.ReadLine();
         }
-        return result;
     }
     /// <summary>
-    /// Runs the navigation loop from this tab until some action returns null. tabHandler3 is the
-    /// next tab, tabHandler2 the current one and tabHandler the previous one.
+    /// Runs the navigation loop from this tab until some action returns null.
     /// </summary>
     public virtual void gate()
     {
         unchecked
         {
-            Microsoft.JScript.Equality Equality = new Microsoft.JScript.Equality(54);
+            Microsoft.JScript.Equality equality = new Microsoft.JScript.Equality(54);
             Console.WriteLine("InTabs: ");
-            TabHandler tabHandler = null;
-            TabHandler tabHandler2 = null;
-            TabHandler tabHandler3 = this;
+            TabHandler previous = null;
+            TabHandler current = null;
+            TabHandler next = this;
             do
             {
                 // When the next tab is the current one, previous is left alone, so Back still
                 // returns to the earlier tab. Only one step of history is kept. Going back from B
                 // to A makes B the previous tab, so a second Back returns to B.
-                if (!Equality.EvaluateEquality(tabHandler2, tabHandler3))
+                if (!equality.EvaluateEquality(current, next))
                 {
-                    tabHandler = tabHandler2;
-                    tabHandler2 = tabHandler3;
+                    previous = current;
+                    current = next;
                 }
                 // Back hands the previous tab to action. From the starting tab this is null, which
                 // ends the loop.
-                tabHandler3 = tabHandler2.action(tabHandler);
+                next = current.action(previous);
             }
-            while (!Microsoft.JScript.Equality.JScriptEquals(tabHandler3, null));
+            while (!Microsoft.JScript.Equality.JScriptEquals(next, null));
             Console.WriteLine("OutTabs: ");
         }
     }
@@ -243,7 +235,7 @@ public class TabHandler : Microsoft.JScript.INeedEngine
             // or the cast throws.
             if (!Microsoft.JScript.Equality.JScriptEquals(this.save_script, null))
             {
-                result = (TabHandler)this.save_script.Invoke(((Microsoft.JScript.IActivationObject)(object)((Microsoft.JScript.INeedEngine)this).GetEngine().ScriptObjectStackTop()).GetDefaultThisObject(), new object[]
+                result = (TabHandler)this.save_script.Invoke(((Microsoft.JScript.IActivationObject)((Microsoft.JScript.INeedEngine)this).GetEngine().ScriptObjectStackTop()).GetDefaultThisObject(), new object[]
                 {
                     this
                 });
@@ -261,18 +253,13 @@ public class TabHandler : Microsoft.JScript.INeedEngine
                     return null;
                 }
             }
-            TabHandler result2;
             // With back disabled, a null result is returned as is and navigation ends.
             if (Microsoft.JScript.Equality.JScriptEquals(result, null) && this.save_back)
             {
                 Console.WriteLine("Back: ");
-                result2 = base1;
+                result = base1;
             }
-            else
-            {
-                result2 = result;
-            }
-            return result2;
+            return result;
         }
     }
     private void tabEnter()
@@ -291,95 +278,88 @@ public class TabHandler : Microsoft.JScript.INeedEngine
     {
         Microsoft.JScript.LateBinding displayBinding = new Microsoft.JScript.LateBinding("display");
         Microsoft.JScript.LateBinding tabTextBinding = new Microsoft.JScript.LateBinding("tabText");
-        string text = "";
-        int num = 0;
+        string listing = "";
+        int index = 0;
         unchecked
         {
             TabHandler result;
             IEnumerator enumerator = Microsoft.JScript.ForIn.JScriptGetEnumerator(Microsoft.JScript.Convert.ToForInObject(this.save_options, ((Microsoft.JScript.INeedEngine)this).GetEngine()));
             while (enumerator.MoveNext())
             {
-                int num2 = (int)Microsoft.JScript.Convert.Coerce2(enumerator.Current, TypeCode.Int32, false);
-                num = num2;
+                index = (int)Microsoft.JScript.Convert.Coerce2(enumerator.Current, TypeCode.Int32, false);
                 // Entries are read through late binding, so any script object with a display
                 // property can take part in the listing.
-                displayBinding.obj = Microsoft.JScript.Convert.ToObject(Microsoft.JScript.LateBinding.CallValue(((Microsoft.JScript.IActivationObject)(object)((Microsoft.JScript.INeedEngine)this).GetEngine().ScriptObjectStackTop()).GetDefaultThisObject(), this.save_options, new object[]
+                displayBinding.obj = Microsoft.JScript.Convert.ToObject(Microsoft.JScript.LateBinding.CallValue(((Microsoft.JScript.IActivationObject)((Microsoft.JScript.INeedEngine)this).GetEngine().ScriptObjectStackTop()).GetDefaultThisObject(), this.save_options, new object[]
                 {
-                    num
+                    index
                 }, false, true, ((Microsoft.JScript.INeedEngine)this).GetEngine()), ((Microsoft.JScript.INeedEngine)this).GetEngine());
                 if (Microsoft.JScript.Convert.ToBoolean(displayBinding.GetNonMissingValue(), true))
                 {
-                    object option = Microsoft.JScript.LateBinding.CallValue(((Microsoft.JScript.IActivationObject)(object)((Microsoft.JScript.INeedEngine)this).GetEngine().ScriptObjectStackTop()).GetDefaultThisObject(), this.save_options, new object[]
+                    object option = Microsoft.JScript.LateBinding.CallValue(((Microsoft.JScript.IActivationObject)((Microsoft.JScript.INeedEngine)this).GetEngine().ScriptObjectStackTop()).GetDefaultThisObject(), this.save_options, new object[]
                     {
-                        num
+                        index
                     }, false, true, ((Microsoft.JScript.INeedEngine)this).GetEngine());
                     TabHandler optionTab = option as TabHandler;
                     // Non-TabHandler entries are asked for their own tabText by name.
                     if (optionTab != null)
                     {
-                        text += optionTab.tabText();
+                        listing += optionTab.tabText();
                     }
                     else
                     {
                         tabTextBinding.obj = Microsoft.JScript.Convert.ToObject(option, ((Microsoft.JScript.INeedEngine)this).GetEngine());
-                        text += Microsoft.JScript.Convert.ToString(tabTextBinding.Call(new object[0], false, false, ((Microsoft.JScript.INeedEngine)this).GetEngine()), true);
+                        listing += Microsoft.JScript.Convert.ToString(tabTextBinding.Call(new object[0], false, false, ((Microsoft.JScript.INeedEngine)this).GetEngine()), true);
                     }
                 }
             }
             // An empty listing means no selectable option, so the prompt is skipped.
-            if (!string.Equals(text, ""))
+            if (!string.Equals(listing, ""))
             {
-                TabHandler tabHandler = null;
-                string text2 = "";
                 // No way out but a matching key or the end of input. An unknown key prints the
                 // options again and asks once more.
                 while (true)
                 {
-                    Console.WriteLine("Options: " + text);
-                    text2 = this.inputLine("key");
-                    if (text2 == null)
+                    Console.WriteLine("Options: " + listing);
+                    string typedKey = this.inputLine("key");
+                    if (typedKey == null)
                     {
                         throw new System.IO.EndOfStreamException();
                     }
                     enumerator = Microsoft.JScript.ForIn.JScriptGetEnumerator(Microsoft.JScript.Convert.ToForInObject(this.save_options, ((Microsoft.JScript.INeedEngine)this).GetEngine()));
                     while (enumerator.MoveNext())
                     {
-                        int num3 = (int)Microsoft.JScript.Convert.Coerce2(enumerator.Current, TypeCode.Int32, false);
-                        num = num3;
+                        index = (int)Microsoft.JScript.Convert.Coerce2(enumerator.Current, TypeCode.Int32, false);
                         // Here every entry must be a TabHandler, or the cast throws.
-                        tabHandler = (TabHandler)Microsoft.JScript.LateBinding.CallValue(((Microsoft.JScript.IActivationObject)(object)((Microsoft.JScript.INeedEngine)this).GetEngine().ScriptObjectStackTop()).GetDefaultThisObject(), this.save_options, new object[]
+                        TabHandler optionTab = (TabHandler)Microsoft.JScript.LateBinding.CallValue(((Microsoft.JScript.IActivationObject)((Microsoft.JScript.INeedEngine)this).GetEngine().ScriptObjectStackTop()).GetDefaultThisObject(), this.save_options, new object[]
                         {
-                            num
+                            index
                         }, false, true, ((Microsoft.JScript.INeedEngine)this).GetEngine());
                         // Keys compare case-sensitively. A hidden tab is never chosen, and with
                         // duplicate keys the first in enumeration order wins.
-                        if (tabHandler.display && string.Equals(tabHandler.key, text2))
+                        if (optionTab.display && string.Equals(optionTab.key, typedKey))
                         {
-                            result = tabHandler;
-                            return result;
+                            return optionTab;
                         }
                     }
                 }
             }
             else
             {
-                TabHandler tabHandler = null;
-                result = tabHandler;
+                result = null;
             }
             return result;
         }
     }
     public virtual void pushTab(TabHandler input1)
     {
-        Microsoft.JScript.LateBinding lateBinding = new Microsoft.JScript.LateBinding("push");
+        Microsoft.JScript.LateBinding pushBinding = new Microsoft.JScript.LateBinding("push");
         // Null is ignored and no entry is added.
         if (!Microsoft.JScript.Equality.JScriptEquals(input1, null))
         {
-            Microsoft.JScript.ArrayObject arrayObject = this.save_options;
-            lateBinding.obj = arrayObject;
+            pushBinding.obj = this.save_options;
             // Calls the script array's own push method, so the new tab gets the next index after
             // length.
-            Microsoft.JScript.LateBinding.CallValue(arrayObject, lateBinding.GetNonMissingValue(), new object[]
+            Microsoft.JScript.LateBinding.CallValue(this.save_options, pushBinding.GetNonMissingValue(), new object[]
             {
                 input1
             }, false, false, ((Microsoft.JScript.INeedEngine)this).GetEngine());
@@ -393,7 +373,7 @@ public class TabHandler : Microsoft.JScript.INeedEngine
     {
         // Created lazily, which also covers instances whose engine was dropped by serialization or
         // never set.
-        if ((object)this.engine == null)
+        if (this.engine == null)
         {
             this.engine = Microsoft.JScript.Vsa.VsaEngine.CreateEngineWithType(typeof(TabHandler).TypeHandle);
         }
